@@ -1,5 +1,3 @@
-using System;
-
 namespace BHC_xna
 {
     static class Program
