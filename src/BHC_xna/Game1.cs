@@ -561,7 +561,7 @@ namespace BHC_xna
                 {
                     Rectangle enemyRectangle = new Rectangle((int)gold.position.X, (int)gold.position.Y, gold.sprite.Width, gold.sprite.Height);
                     
-                    if (playerRectangle.Intersects(enemyRectangle))
+                    if (gold.alive && playerRectangle.Intersects(enemyRectangle))
                     {
                         score++;
                         gold.alive = false;
@@ -610,7 +610,7 @@ namespace BHC_xna
                 {
                     Rectangle enemyRectangle = new Rectangle((int)bolder.position.X, (int)bolder.position.Y, bolder.sprite.Width, bolder.sprite.Height);
 
-                    if (playerRectangle.Intersects(enemyRectangle))
+                    if (bolder.alive && playerRectangle.Intersects(enemyRectangle))
                     {
                         playerTimer = playerTimer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
@@ -676,7 +676,7 @@ namespace BHC_xna
                     trainAmmo--;
                     cab.alive = true;
                     cab.position = Train[0].position;
-                    cab.velocity = new Vector2((float)Math.Cos(ufo.position.Y), (float)Math.Sin(ufo.position.Y)) * 5f;
+                    cab.velocity = Vector2.Normalize(ufo.position - cab.position) * 5f;
                     break;
                 }
             }
@@ -734,6 +734,7 @@ namespace BHC_xna
                                 Train[0].alive = false;
                                 Train[0].position = new Vector2(692f, 600f);
                                 Train[0].timer = 0f;
+                                trainHealth = 100;
                             }
                         }
                     }

@@ -122,6 +122,9 @@ namespace BHC_xna.Tests
                 Assert.Equal(Game1.state.help, State);
                 Step(Keys.Space);
                 Assert.Equal(Game1.state.game, State);
+                // nothing is on the field yet: no gold gathered, no hazard touched
+                Assert.Equal(0, game.score);
+                Assert.Equal(0f, game.playerTimer);
 
                 typeof(Game1).GetField("gamestate", fields).SetValue(game, Game1.state.start);
                 Step(Keys.A);
@@ -280,10 +283,24 @@ namespace BHC_xna.Tests
                 Assert.False(train.alive);
                 Assert.Equal(new Vector2(692, 600), train.position);
 
+                // it comes back whole: a later shot in flight leaves it climbing
+                train.interval = 0;
+                Place("Bombs", 300, 100);
+                Step();
+                Step();
+                Assert.True(train.alive);
+                Assert.Equal(new Vector2(692, 599.5f), train.position);
+
                 Objects shot = Place("trainBombs", 310, 310);
                 Step();
                 Assert.Equal(80, game.health);
                 Assert.False(shot.alive);
+
+                // the train's own shots fly at the wagon
+                Place("Train", 692, 100);
+                for (int frame = 0; frame < 90; frame++)
+                    Step();
+                Assert.True(game.health < 80);
             });
         }
 
