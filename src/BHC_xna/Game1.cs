@@ -35,14 +35,14 @@ namespace BHC_xna
         Point ammoCurrentFrame = new Point(0, 0);
         Point ammoSheetSize = new Point(1, 1);
 
-        Vector2 gatling_pos = new Vector2(5f, 30f); // Position of the gatling relative to the spinning ufo.
+        Vector2 gatling_pos = new Vector2(5f, 30f); // Position of the gatling relative to the spinning wagon.
         Vector2 trainL = new Vector2(5f, -500f);  // Location of the train to spawn into track on left.
         Vector2 trainR = new Vector2(750f, -500f);  // Location of the train to spawn into track on right.
 
         Rectangle ViewportRect;
 
         SpriteBatch spriteBatch;
-        Objects ufo;
+        Objects wagon;
         Objects gatling;
         Objects train;
 
@@ -145,7 +145,7 @@ namespace BHC_xna
             myBackground.Load(GraphicsDevice, background);
 
 
-            ufo = new Objects(Content.Load<Texture2D>(@"Sprites\wagon2"));
+            wagon = new Objects(Content.Load<Texture2D>(@"Sprites\wagon2"));
 
             gatling = new Objects(Content.Load<Texture2D>(@"Sprites\gatlings_carriage"));
 
@@ -295,24 +295,24 @@ namespace BHC_xna
                 }
                 
                 if (gamePad.ThumbSticks.Left.X > 0)
-                    if (ufo.position.X < 610)
-                        ufo.position.X += 2.5f;
+                    if (wagon.position.X < 610)
+                        wagon.position.X += 2.5f;
 
                 if (gamePad.ThumbSticks.Left.X < 0)
-                    if (ufo.position.X > 175)
-                        ufo.position.X -= 2.5f;
+                    if (wagon.position.X > 175)
+                        wagon.position.X -= 2.5f;
 
                 if (gamePad.ThumbSticks.Left.Y > 0)
-                    if (ufo.position.Y > 50)
-                        ufo.position.Y -= 2.5f;
+                    if (wagon.position.Y > 50)
+                        wagon.position.Y -= 2.5f;
 
                 if (gamePad.ThumbSticks.Left.Y < 0)
-                    if (ufo.position.Y < 550)
-                        ufo.position.Y += 2.5f;
+                    if (wagon.position.Y < 550)
+                        wagon.position.Y += 2.5f;
 
                 if (gamePad.Buttons.RightShoulder == ButtonState.Pressed)
                 {
-                    ufo.rotation += .1f;
+                    wagon.rotation += .1f;
                 }
                 
 
@@ -329,20 +329,20 @@ namespace BHC_xna
                 }
 
                 if (keyboard.IsKeyDown(Keys.Left))
-                    if (ufo.position.X > 175)
-                        ufo.position.X -= 2.5f;
+                    if (wagon.position.X > 175)
+                        wagon.position.X -= 2.5f;
 
                 if (keyboard.IsKeyDown(Keys.Right))
-                    if (ufo.position.X < 610)
-                        ufo.position.X += 2.5f;
+                    if (wagon.position.X < 610)
+                        wagon.position.X += 2.5f;
 
                 if (keyboard.IsKeyDown(Keys.Up))
-                    if (ufo.position.Y > 50)
-                        ufo.position.Y -= 2.5f;
+                    if (wagon.position.Y > 50)
+                        wagon.position.Y -= 2.5f;
 
                 if (keyboard.IsKeyDown(Keys.Down))
-                    if (ufo.position.Y < 550)
-                        ufo.position.Y += 2.5f;
+                    if (wagon.position.Y < 550)
+                        wagon.position.Y += 2.5f;
 
 
 
@@ -555,7 +555,7 @@ namespace BHC_xna
                 trainFire();
                 UpdateBombs();
 
-                Rectangle playerRectangle = new Rectangle((int)ufo.position.X, (int)ufo.position.Y, ufo.sprite.Width, ufo.sprite.Height);
+                Rectangle playerRectangle = new Rectangle((int)wagon.position.X, (int)wagon.position.Y, wagon.sprite.Width, wagon.sprite.Height);
 
                 foreach (Objects gold in Gold)
                 {
@@ -660,7 +660,7 @@ namespace BHC_xna
                     pistolFire.Play();
                     ammo--;
                     cab.alive = true;
-                    cab.position = ufo.position + gatling_pos - cab.center;
+                    cab.position = wagon.position + gatling_pos - cab.center;
                     cab.velocity = new Vector2((float)Math.Cos(gatling.rotation), (float)Math.Sin(gatling.rotation)) * 5f;
                     break;
                 }
@@ -676,7 +676,7 @@ namespace BHC_xna
                     trainAmmo--;
                     cab.alive = true;
                     cab.position = Train[0].position;
-                    cab.velocity = Vector2.Normalize(ufo.position - cab.position) * 5f;
+                    cab.velocity = Vector2.Normalize(wagon.position - cab.position) * 5f;
                     break;
                 }
             }
@@ -774,8 +774,8 @@ namespace BHC_xna
                                 break;
                             }
                         }
-                        Rectangle wag = new Rectangle((int)ufo.position.X, (int)ufo.position.Y,
-                                    ufo.sprite.Width, ufo.sprite.Height);
+                        Rectangle wag = new Rectangle((int)wagon.position.X, (int)wagon.position.Y,
+                                    wagon.sprite.Width, wagon.sprite.Height);
                         foreach (Objects CAB2 in trainBombs)
                         {
                             if (playerBomb.Intersects(wag))
@@ -946,11 +946,11 @@ namespace BHC_xna
                         spriteBatch.Draw(liqu.sprite, liqu.position, Color.White);
                     }
                 }
-                //draw ufo
-                spriteBatch.Draw(ufo.sprite, ufo.position, null, Color.White, ufo.rotation, ufo.center, 1f, SpriteEffects.None, 0);
+                //draw wagon
+                spriteBatch.Draw(wagon.sprite, wagon.position, null, Color.White, wagon.rotation, wagon.center, 1f, SpriteEffects.None, 0);
 
                 //draw cannon
-                spriteBatch.Draw(gatling.sprite, ufo.position + gatling_pos, null, Color.White, gatling.rotation, gatling.center, 1f, SpriteEffects.None, 0);
+                spriteBatch.Draw(gatling.sprite, wagon.position + gatling_pos, null, Color.White, gatling.rotation, gatling.center, 1f, SpriteEffects.None, 0);
 
                 spriteBatch.DrawString(font, "Bullets loaded and ready: ", Vector2.Zero, Color.Yellow);
 

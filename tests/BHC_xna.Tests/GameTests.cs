@@ -87,7 +87,7 @@ namespace BHC_xna.Tests
                     thing.position = new Vector2(-1000, -1000);
                 }
             Step(Keys.A);
-            Get<Objects>("ufo").position = new Vector2(300, 300);
+            Get<Objects>("wagon").position = new Vector2(300, 300);
         }
 
         Objects Place(string name, float x, float y)
@@ -163,18 +163,18 @@ namespace BHC_xna.Tests
             Run(() =>
             {
                 Play();
-                Objects ufo = Get<Objects>("ufo");
+                Objects wagon = Get<Objects>("wagon");
                 Step(Keys.Right, Keys.Down);
-                Assert.Equal(new Vector2(302.5f, 302.5f), ufo.position);
+                Assert.Equal(new Vector2(302.5f, 302.5f), wagon.position);
                 Step(Keys.Left, Keys.Up);
-                Assert.Equal(new Vector2(300, 300), ufo.position);
+                Assert.Equal(new Vector2(300, 300), wagon.position);
 
-                ufo.position = new Vector2(610, 550);
+                wagon.position = new Vector2(610, 550);
                 Step(Keys.Right, Keys.Down);
-                Assert.Equal(new Vector2(610, 550), ufo.position);
-                ufo.position = new Vector2(175, 50);
+                Assert.Equal(new Vector2(610, 550), wagon.position);
+                wagon.position = new Vector2(175, 50);
                 Step(Keys.Left, Keys.Up);
-                Assert.Equal(new Vector2(175, 50), ufo.position);
+                Assert.Equal(new Vector2(175, 50), wagon.position);
             });
         }
 
@@ -195,7 +195,7 @@ namespace BHC_xna.Tests
                 Objects bullet = Assert.Single(bombs, b => b.alive);
                 Vector2 heading = new Vector2((float)Math.Cos(gatling.rotation), (float)Math.Sin(gatling.rotation)) * 5f;
                 Assert.Equal(heading, bullet.velocity);
-                Vector2 muzzle = Get<Objects>("ufo").position + new Vector2(5f, 30f) - bullet.center;
+                Vector2 muzzle = Get<Objects>("wagon").position + new Vector2(5f, 30f) - bullet.center;
                 Assert.True(Vector2.Distance(muzzle + heading * 2, bullet.position) < .01f);
 
                 game.ammo = 0;
