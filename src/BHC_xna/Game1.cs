@@ -346,35 +346,35 @@ namespace BHC_xna
 
 
 
-                foreach (Objects cown in Cactii)
+                foreach (Objects cactus in Cactii)
                 {
                     Random random = new Random();
-                    if (cown.flag == 0)
+                    if (cactus.flag == 0)
                     {
-                        cown.interval = random.Next(8);
-                        cown.flag = 1;
+                        cactus.interval = random.Next(8);
+                        cactus.flag = 1;
                     }
 
-                    if (cown.alive == true)
+                    if (cactus.alive == true)
                     {
-                        cown.position += cown.velocity;
-                        if (!ViewportRect.Contains(new Point((int)cown.position.X, (int)cown.position.Y)))
+                        cactus.position += cactus.velocity;
+                        if (!ViewportRect.Contains(new Point((int)cactus.position.X, (int)cactus.position.Y)))
                         {
-                            cown.alive = false;
+                            cactus.alive = false;
                         }
                     }
 
-                    if (cown.alive == false)
+                    if (cactus.alive == false)
                     {
-                        cown.timer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                        cactus.timer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
-                        if (cown.timer > cown.interval)
+                        if (cactus.timer > cactus.interval)
                         {
-                            cown.alive = true;
-                            cown.position = new Vector2(MathHelper.Lerp(ViewportRect.Width * minEnemyHeight, ViewportRect.Width
+                            cactus.alive = true;
+                            cactus.position = new Vector2(MathHelper.Lerp(ViewportRect.Width * minEnemyHeight, ViewportRect.Width
                                 * maxEnemyHeight, (float)random.NextDouble()), (float)ViewportRect.Top);
-                            cown.velocity = new Vector2(0f, 2.5f);
-                            cown.timer = 0;
+                            cactus.velocity = new Vector2(0f, 2.5f);
+                            cactus.timer = 0;
                         }
                         else
                         {
@@ -419,41 +419,41 @@ namespace BHC_xna
                     }
                 }
 
-                foreach (Objects gatts in Boulder)
+                foreach (Objects bolder in Boulder)
                 {
                     Random random = new Random();
                     float randomFloat = (float)random.Next(8);
                     double randomDouble = random.NextDouble();
 
-                    if (gatts.flag == 0)
+                    if (bolder.flag == 0)
                     {
-                        gatts.interval = randomFloat;
-                        gatts.flag = 1;
+                        bolder.interval = randomFloat;
+                        bolder.flag = 1;
                     }
 
                     else
                     {
 
-                        if (gatts.alive == true)
+                        if (bolder.alive == true)
                         {
-                            gatts.position += gatts.velocity;
-                            if (!ViewportRect.Contains(new Point((int)gatts.position.X, (int)gatts.position.Y)))
+                            bolder.position += bolder.velocity;
+                            if (!ViewportRect.Contains(new Point((int)bolder.position.X, (int)bolder.position.Y)))
                             {
-                                gatts.alive = false;
+                                bolder.alive = false;
                             }
                         }
 
                         else
                         {
-                            gatts.timer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                            bolder.timer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
-                            if (gatts.timer > gatts.interval)
+                            if (bolder.timer > bolder.interval)
                             {
-                                gatts.alive = true;
-                                gatts.position = new Vector2(MathHelper.Lerp(ViewportRect.Width * minEnemyHeight, ViewportRect.Width
+                                bolder.alive = true;
+                                bolder.position = new Vector2(MathHelper.Lerp(ViewportRect.Width * minEnemyHeight, ViewportRect.Width
                                     * maxEnemyHeight, (float)randomDouble), (float)ViewportRect.Top);
-                                gatts.velocity = new Vector2(0f, 3f);
-                                gatts.timer = 0;
+                                bolder.velocity = new Vector2(0f, 3f);
+                                bolder.timer = 0;
                             }
                             else
                             {
@@ -925,11 +925,11 @@ namespace BHC_xna
                     }
                 }
 
-                foreach (Objects gatts in Boulder)
+                foreach (Objects bolder in Boulder)
                 {
-                    if (gatts.alive)
+                    if (bolder.alive)
                     {
-                        spriteBatch.Draw(gatts.sprite, gatts.position, Color.White);
+                        spriteBatch.Draw(bolder.sprite, bolder.position, Color.White);
                     }
                 }
                 foreach (Objects gold in Gold)
