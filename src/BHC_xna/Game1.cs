@@ -372,7 +372,7 @@ namespace BHC_xna
                         {
                             cactus.alive = true;
                             cactus.position = new Vector2(MathHelper.Lerp(ViewportRect.Width * minEnemyHeight, ViewportRect.Width
-                                * maxEnemyHeight, (float)random.NextDouble()), (float)ViewportRect.Top);
+                                * maxEnemyHeight, (float)random.NextDouble()), ViewportRect.Top);
                             cactus.velocity = new Vector2(0f, 2.5f);
                             cactus.timer = 0;
                         }
@@ -422,7 +422,7 @@ namespace BHC_xna
                 foreach (Objects bolder in Boulder)
                 {
                     Random random = new Random();
-                    float randomFloat = (float)random.Next(8);
+                    float randomFloat = random.Next(8);
                     double randomDouble = random.NextDouble();
 
                     if (bolder.flag == 0)
@@ -451,7 +451,7 @@ namespace BHC_xna
                             {
                                 bolder.alive = true;
                                 bolder.position = new Vector2(MathHelper.Lerp(ViewportRect.Width * minEnemyHeight, ViewportRect.Width
-                                    * maxEnemyHeight, (float)randomDouble), (float)ViewportRect.Top);
+                                    * maxEnemyHeight, (float)randomDouble), ViewportRect.Top);
                                 bolder.velocity = new Vector2(0f, 3f);
                                 bolder.timer = 0;
                             }
@@ -466,7 +466,7 @@ namespace BHC_xna
                 foreach (Objects gold in Gold)
                 {
                     Random random = new Random();
-                    float randomFloat = (float)random.Next(8);
+                    float randomFloat = random.Next(8);
                     double randomDouble = random.NextDouble();
 
                     if (gold.flag == 0)
@@ -495,7 +495,7 @@ namespace BHC_xna
                             {
                                 gold.alive = true;
                                 gold.position = new Vector2(MathHelper.Lerp(ViewportRect.Width * minEnemyHeight, ViewportRect.Width
-                                    * maxEnemyHeight, (float)randomDouble), (float)ViewportRect.Top);
+                                    * maxEnemyHeight, (float)randomDouble), ViewportRect.Top);
                                 gold.velocity = new Vector2(0f, 4f);
                                 gold.timer = 0;
                             }
@@ -509,7 +509,7 @@ namespace BHC_xna
                 foreach (Objects liqu in Liquor)
                 {
                     Random random = new Random();
-                    float randomFloat = (float)random.Next(8);
+                    float randomFloat = random.Next(8);
                     double randomDouble = random.NextDouble();
                     if (liqu.flag == 0)
                     {
@@ -537,7 +537,7 @@ namespace BHC_xna
                             {
                                 liqu.alive = true;
                                 liqu.position = new Vector2(MathHelper.Lerp(ViewportRect.Width * minEnemyHeight, ViewportRect.Width
-                                    * maxEnemyHeight, (float)randomDouble), (float)ViewportRect.Top);
+                                    * maxEnemyHeight, (float)randomDouble), ViewportRect.Top);
                                 liqu.velocity = new Vector2(0f, 4f);
                                 liqu.timer = 0;
                             }
@@ -849,7 +849,7 @@ namespace BHC_xna
                 {
                     CAB.alive = true;
                     CAB.position = new Vector2(MathHelper.Lerp(ViewportRect.Width * minEnemyHeight, ViewportRect.Width
-                        * maxEnemyHeight, (float)random.NextDouble()), (float)ViewportRect.Top);
+                        * maxEnemyHeight, (float)random.NextDouble()), ViewportRect.Top);
                     CAB.velocity = new Vector2(0f, 2.5f);
                 }
 
