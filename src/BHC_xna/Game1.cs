@@ -593,7 +593,7 @@ namespace BHC_xna
 
                     if (playerRectangle.Intersects(enemyRectangle))
                     {
-                        playerTimer = playerTimer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                        playerTimer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
                         if (playerTimer > playerInterval)
                         {
@@ -612,7 +612,7 @@ namespace BHC_xna
 
                     if (bolder.alive && playerRectangle.Intersects(enemyRectangle))
                     {
-                        playerTimer = playerTimer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                        playerTimer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
 
                         if (playerTimer > playerInterval)
                         {
@@ -627,7 +627,7 @@ namespace BHC_xna
 
                 if (ammo == 0)
                 {
-                    ammoTimer = ammoTimer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                    ammoTimer += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                     if (bulletReload == false)
                     {
                         reload.Play();
